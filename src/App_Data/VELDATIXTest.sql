@@ -50,10 +50,10 @@ INSERT INTO MobileCarriers (Id, Name, Suffix) VALUES
   (1, 'Verizon', '@vtext.com'), (2, 'AT&T', '@txt.att.net'), (3, 'T-Mobile', '@tmomail.net');
 
 INSERT INTO Users (Created, UserTypeId, FirstName, LastName, Email, City, StateId, Zipcode, Phone1, SalesManagerId, SalesRepId, DoctorId, DOB, CarrierId) VALUES
-  ('2013-01-02', 1, 'Ann', 'Admin', 'ann@example.com', 'Austin', 'TX', '73301', '5125550101', 0, 0, 0, '1970-03-04', 1),
-  ('2013-01-02', 2, 'Paul', 'Pharma', 'paul@example.com', 'Miami', 'FL', '33101', NULL, 0, 0, 0, NULL, 0),
-  ('2013-01-03', 3, 'Rita', 'Regional', 'rita@example.com', 'Dallas', 'TX', '75201', '2145550103', 0, 0, 0, '1975-05-06', 2),
-  ('2013-01-03', 4, 'Sam', 'Service', 'sam@example.com', 'Tampa', 'FL', '33601', NULL, 3, 0, 0, NULL, 0),
-  ('2013-01-04', 4, 'Sue', 'Consult', 'sue@example.com', 'Albany', 'NY', '12201', NULL, 3, 0, 0, NULL, 0),
+  ('2013-01-02', 1, 'Ann', 'Admin', 'ann@example.com', 'Austin', 'TX', '73301', '5125550101', 3, 4, 0, '1970-03-04', 1),
+  ('2013-01-02', 2, 'Paul', 'Pharma', 'paul@example.com', 'Miami', 'FL', '33101', NULL, 3, 4, 6, NULL, 1),
+  ('2013-01-03', 3, 'Rita', 'Regional', 'rita@example.com', 'Dallas', 'TX', '75201', '2145550103', 3, 4, 0, '1975-05-06', 2),
+  ('2013-01-03', 4, 'Sam', 'Service', 'sam@example.com', 'Tampa', 'FL', '33601', NULL, 3, 4, 0, NULL, 3),
+  ('2013-01-04', 4, 'Sue', 'Consult', 'sue@example.com', 'Albany', 'NY', '12201', NULL, 3, 5, 0, NULL, 1),
   ('2013-01-04', 5, 'Dora', 'Doctor', 'dora@example.com', 'Fresno', 'CA', '93650', '5595550106', 3, 4, 0, '1980-07-08', 3),
-  ('2013-01-05', 5, 'Bob', 'Bones', 'bob@example.com', 'Buffalo', 'NY', '14201', NULL, 3, 5, 0, NULL, 0);
+  ('2013-01-05', 5, 'Bob', 'Bones', 'bob@example.com', 'Buffalo', 'NY', '14201', NULL, 3, 5, 0, NULL, 2);
