@@ -126,14 +126,13 @@ namespace KendoDateSample.Tests
         public void Look_up_lists_are_sorted_by_text()
         {
             var controller = new HomeController();
-            var lists = new[] { controller.GetUserTypes(), controller.GetStates(), controller.GetMobileCarriers(), controller.GetServiceConsultants(), controller.GetRegionalServiceConsultants() }
-                .Select(x => ((List<SelectListItem>)Data(x)).Select(i => i.Text).ToList());
-            var providers = (List<SelectListItem>)Data(controller.GetProviders());
+            var lists = new[] { controller.GetUserTypes(), controller.GetStates(), controller.GetMobileCarriers(), controller.GetServiceConsultants(), controller.GetRegionalServiceConsultants(), controller.GetProviders() }
+                .Select(x => ((List<SelectListItem>)Data(x)).Select(i => i.Text).ToList()).ToList();
 
-            Assert.All(lists, x => Assert.Equal(x.OrderBy(t => t), x));
-            Assert.Equal(new[] { "None", "Bones, Bob", "Doctor, Dora" }, providers.Select(x => x.Text));
-            Assert.Equal("0", providers[0].Value);
-            Assert.Equal(new[] { "Consult, Sue", "Service, Sam" }, ((List<SelectListItem>)Data(controller.GetServiceConsultants())).Select(x => x.Text));
+            Assert.All(lists.Take(5), x => Assert.Equal(x.OrderBy(t => t), x));
+            Assert.Equal(new[] { "Consult, Sue", "Service, Sam" }, lists[3]);
+            Assert.Equal(new[] { "None", "Bones, Bob", "Doctor, Dora" }, lists[5]);
+            Assert.Equal("0", ((List<SelectListItem>)Data(controller.GetProviders()))[0].Value);
         }
 
         [Fact]
