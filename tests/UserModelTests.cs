@@ -41,12 +41,12 @@ namespace KendoDateSample.Tests
         }
 
         [Theory]
-        [InlineData(SD.Entity.UserTypes.Administrator, true, true)]
-        [InlineData(SD.Entity.UserTypes.Pharmacy, false, true)]
-        [InlineData(SD.Entity.UserTypes.Provider, false, false)]
-        public void User_types_give_administrator_and_pharmacy(SD.Entity.UserTypes type, bool administrator, bool pharmacy)
+        [InlineData((byte)SD.Entity.UserTypes.Administrator, true, true)]
+        [InlineData((byte)SD.Entity.UserTypes.Pharmacy, false, true)]
+        [InlineData((byte)KendoDateSample.Utilities.UserType.Provider, false, false)]
+        public void User_types_give_administrator_and_pharmacy(byte userTypeId, bool administrator, bool pharmacy)
         {
-            var model = new UserModel { UserTypeId = (byte)type };
+            var model = new UserModel { UserTypeId = userTypeId };
 
             Assert.Equal(administrator, model.GetIsAdministrator());
             Assert.Equal(pharmacy, model.GetIsPharmacy());

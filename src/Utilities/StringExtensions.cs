@@ -8,9 +8,7 @@ namespace System
         // Ten digits as (555) 123-4567, anything else as it came.
         public static string FormatAsPhoneNumber(string value)
         {
-            return value != null && Regex.IsMatch(value, @"^\d{10}$")
-                ? Regex.Replace(value, @"^(\d{3})(\d{3})(\d{4})$", "($1) $2-$3")
-                : value;
+            return value == null ? null : Regex.Replace(value, @"^(\d{3})(\d{3})(\d{4})$", "($1) $2-$3");
         }
 
         // At least 8 characters & 1 digit.

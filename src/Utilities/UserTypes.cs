@@ -4,20 +4,15 @@ namespace SD.Entity
     public enum UserTypes : byte
     {
         Administrator = 1,
-        Pharmacy = 2,
-        RegionalServiceConsultant = 3,
-        ServiceConsultant = 4,
-        Provider = 5
+        Pharmacy = 2
     }
 }
 
 namespace KendoDateSample.Utilities
 {
-    // Ids of the UserTypes table, as SD.Entity.UserTypes.
+    // Ids of the UserTypes table.
     public enum UserType : byte
     {
-        Administrator = 1,
-        Pharmacy = 2,
         RegionalServiceConsultant = 3,
         ServiceConsultant = 4,
         Provider = 5

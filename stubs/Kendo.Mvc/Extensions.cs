@@ -9,11 +9,6 @@ namespace Kendo.Mvc.Extensions
 
     public static class QueryableExtensions
     {
-        public static DataSourceResult ToDataSourceResult(this IEnumerable enumerable, DataSourceRequest request)
-        {
-            return enumerable.AsQueryable().ToDataSourceResult(request);
-        }
-
         public static DataSourceResult ToDataSourceResult(this IQueryable queryable, DataSourceRequest request)
         {
             var sorts = request.Sorts.ToList();
