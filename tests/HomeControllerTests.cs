@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Web.Hosting;
 using System.Web.Mvc;
+using System.Web.Script.Serialization;
 using Kendo.Mvc.UI;
 using KendoDateSample.Controllers;
 using KendoDateSample.Models;
@@ -50,6 +51,7 @@ namespace KendoDateSample.Tests
             var users = result.Data.Cast<UserModel>().ToList();
             Assert.Equal(new[] { "Service", "Regional" }, users.Select(x => x.LastName));
             Assert.Equal(new[] { "Service Consultant", "Regional Service Consultant" }, users.Select(x => x.UserTypeName));
+            Assert.DoesNotContain("Password", new JavaScriptSerializer().Serialize(result));
             using (var db = new VELDATIXTestEntities())
             {
                 Assert.Equal(db.Users.Count(), result.Total);
@@ -70,6 +72,12 @@ namespace KendoDateSample.Tests
             Assert.Equal("Orlando", saved.City);
             Assert.NotEqual("secret123", saved.Password);
             Assert.Equal("secret123", saved.PasswordUnEncrypted);
+
+            // The grid's row carries no password: the stored one stays.
+            var row = UserRepository.One(4);
+            row.Password = null;
+            new HomeController().UsersUpdate(new DataSourceRequest(), row);
+            Assert.Equal("secret123", UserRepository.One(4).PasswordUnEncrypted);
         }
 
         [Theory]

@@ -9,7 +9,7 @@ namespace KendoDateSample.Tests
     {
         [Theory]
         [InlineData("secret123", "secret123", new string[0])]
-        [InlineData("secret12", "", new string[0])]
+        [InlineData("secret12", "", new[] { "PasswordConfirm" })]
         [InlineData("short1", "short1", new[] { "PasswordUnEncrypted" })]
         [InlineData("nodigits", "nodigits", new[] { "PasswordUnEncrypted" })]
         [InlineData("secret123", "secret124", new[] { "PasswordConfirm" })]

@@ -5,6 +5,7 @@ namespace KendoDateSample.Models
     using System.Linq;    
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
+    using System.Web.Script.Serialization;
     using KendoDateSample.Models.Repositories;    
 
     public class UserModel : IValidatableObject
@@ -42,6 +43,7 @@ namespace KendoDateSample.Models
 
         [StringLength(100)]
         [DisplayName("Password")]
+        [ScriptIgnore]
         public string Password { get; set; }
 
         [StringLength(100)]
@@ -134,6 +136,7 @@ namespace KendoDateSample.Models
 
         [Display(Name = "Password")]
         [DataType(DataType.Password)]
+        [ScriptIgnore]
         public string PasswordUnEncrypted 
         {
             get
@@ -154,6 +157,7 @@ namespace KendoDateSample.Models
 
         [DataType(DataType.Password)]
         [Display(Name = "Confirm PW")]
+        [ScriptIgnore]
         public string PasswordConfirm
         {
             get
@@ -228,7 +232,7 @@ namespace KendoDateSample.Models
         // Confirm password valid.
         public bool ValidatePasswordConfirm()
         {
-            if (!string.IsNullOrEmpty(this.PasswordConfirm))
+            if (!string.IsNullOrEmpty(this.PasswordConfirm) || !string.IsNullOrEmpty(this.PasswordUnEncrypted))
             {
                 return this.PasswordConfirm == this.PasswordUnEncrypted;
             }

@@ -41,36 +41,37 @@ namespace KendoDateSample.Models.Repositories
 
         public static UserModel One(int id)
         {
-            var db = new VELDATIXTestEntities();
-
-            return db.Users.Join(db.UserTypes,
-                                    entity => entity.UserTypeId,
-                                    type => type.Id,
-                                    (entity, type) => new { entity, type })
-                                    .Where(h => h.entity.Id == id)
-                                    .Select(x => new UserModel {
-                                        Id = x.entity.Id,
-                                        Created = x.entity.Created,
-                                        UserTypeId = x.entity.UserTypeId,
-                                        FirstName = x.entity.FirstName,
-                                        LastName = x.entity.LastName,
-                                        Email = x.entity.Email,
-                                        Password = x.entity.Password,
-                                        AddressLine1 = x.entity.AddressLine1,
-                                        AddressLine2 = x.entity.AddressLine2,
-                                        City = x.entity.City,
-                                        StateId = x.entity.StateId,
-                                        Zipcode = x.entity.Zipcode,
-                                        Phone1 = x.entity.Phone1,
-                                        SalesManagerId = x.entity.SalesManagerId,
-                                        SalesRepId = x.entity.SalesRepId,
-                                        DoctorId = x.entity.DoctorId,
-                                        IsActive = x.entity.IsActive,
-                                        DOB = x.entity.DOB,
-                                        CarrierId = x.entity.CarrierId,
-                                        UserTypeName = x.type.Name
-                                     })
-                                     .FirstOrDefault();
+            using (var db = new VELDATIXTestEntities())
+            {
+                return db.Users.Join(db.UserTypes,
+                                        entity => entity.UserTypeId,
+                                        type => type.Id,
+                                        (entity, type) => new { entity, type })
+                                        .Where(h => h.entity.Id == id)
+                                        .Select(x => new UserModel {
+                                            Id = x.entity.Id,
+                                            Created = x.entity.Created,
+                                            UserTypeId = x.entity.UserTypeId,
+                                            FirstName = x.entity.FirstName,
+                                            LastName = x.entity.LastName,
+                                            Email = x.entity.Email,
+                                            Password = x.entity.Password,
+                                            AddressLine1 = x.entity.AddressLine1,
+                                            AddressLine2 = x.entity.AddressLine2,
+                                            City = x.entity.City,
+                                            StateId = x.entity.StateId,
+                                            Zipcode = x.entity.Zipcode,
+                                            Phone1 = x.entity.Phone1,
+                                            SalesManagerId = x.entity.SalesManagerId,
+                                            SalesRepId = x.entity.SalesRepId,
+                                            DoctorId = x.entity.DoctorId,
+                                            IsActive = x.entity.IsActive,
+                                            DOB = x.entity.DOB,
+                                            CarrierId = x.entity.CarrierId,
+                                            UserTypeName = x.type.Name
+                                         })
+                                         .FirstOrDefault();
+            }
         }
 
         public static bool Any(Func<User, bool> predicate)
@@ -101,7 +102,7 @@ namespace KendoDateSample.Models.Repositories
                     o.FirstName = model.FirstName;
                     o.LastName = model.LastName;
                     o.Email = model.Email;
-                    o.Password = model.Password;
+                    o.Password = string.IsNullOrEmpty(model.Password) ? o.Password : model.Password;
                     o.AddressLine1 = model.AddressLine1;
                     o.AddressLine2 = model.AddressLine2;
                     o.City = model.City;
