@@ -88,11 +88,11 @@ namespace KendoDateSample.Controllers
 
             List<SelectListItem> list = new List<SelectListItem>();
 
-            bool emailConfirm = model.ValidateEmail();
+            bool isValid = model.ValidateEmail();
             string key = string.Empty;
             string errorMessage = string.Empty;
 
-            if (emailConfirm == false)
+            if (isValid == false)
             {
                 key = "Email";
                 errorMessage = "Email is already in use!";
@@ -101,8 +101,8 @@ namespace KendoDateSample.Controllers
                 ModelState.AddModelError(key, errorMessage);
             }
 
-            emailConfirm = model.ValidatePassword();
-            if (emailConfirm == false)
+            isValid = model.ValidatePassword();
+            if (isValid == false)
             {
                 key = "PasswordUnEncrypted";
                 errorMessage = "Passwords must be at least 8 characters & 1 digit.";
@@ -111,8 +111,8 @@ namespace KendoDateSample.Controllers
                 ModelState.AddModelError(key, errorMessage);
             }
 
-            emailConfirm = model.ValidatePasswordConfirm();
-            if (emailConfirm == false)
+            isValid = model.ValidatePasswordConfirm();
+            if (isValid == false)
             {
                 key = "PasswordConfirm";
                 errorMessage = "Password and Confirm PW do not match.";
@@ -146,8 +146,7 @@ namespace KendoDateSample.Controllers
                     .ToList();
             }
 
-            var result = Json(list, JsonRequestBehavior.AllowGet);
-            return result;
+            return Json(list, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetRegionalServiceConsultants()
@@ -167,8 +166,7 @@ namespace KendoDateSample.Controllers
                     
             }
 
-            var result = Json(list, JsonRequestBehavior.AllowGet);
-            return result;
+            return Json(list, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetServiceConsultants()
@@ -188,8 +186,7 @@ namespace KendoDateSample.Controllers
                 
             }
 
-            var result = Json(list, JsonRequestBehavior.AllowGet);
-            return result;
+            return Json(list, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetProviders()
@@ -210,8 +207,7 @@ namespace KendoDateSample.Controllers
                 list.Insert(0, new SelectListItem { Text = "None", Value = "0" });
             }
 
-            var result = Json(list, JsonRequestBehavior.AllowGet);
-            return result;
+            return Json(list, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetMobileCarriers()
@@ -230,8 +226,7 @@ namespace KendoDateSample.Controllers
                         .ToList();
             }
 
-            var result = Json(list, JsonRequestBehavior.AllowGet);
-            return result;
+            return Json(list, JsonRequestBehavior.AllowGet);
         }
     }
 }
