@@ -47,7 +47,7 @@ namespace KendoDateSample.Models.Repositories
                                         entity => entity.UserTypeId,
                                         type => type.Id,
                                         (entity, type) => new { entity, type })
-                                        .Where(h => h.entity.Id == id)
+                                        .Where(x => x.entity.Id == id)
                                         .Select(x => new UserModel {
                                             Id = x.entity.Id,
                                             Created = x.entity.Created,
@@ -135,8 +135,7 @@ namespace KendoDateSample.Models.Repositories
                 if (o != null)
                 {        
                     db.Users.DeleteObject(o);
-                    int i = db.SaveChanges();
-                    result = i > 0;
+                    result = db.SaveChanges() > 0;
                 }
             }
             return result;
