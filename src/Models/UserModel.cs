@@ -193,7 +193,6 @@ namespace KendoDateSample.Models
             {
                 var carrier = MobileCarrierRepository.One(this.CarrierId);
                 string carrierSuffix = carrier != null ? carrier.Suffix : string.Empty;
-                var phone = !string.IsNullOrEmpty(this.Phone1) ? this.Phone1 : string.Empty;
                 emailAddressForMessaging = string.Format("{0}{1}", this.Phone1, carrierSuffix);
             }
             return emailAddressForMessaging;
