@@ -135,12 +135,13 @@ namespace KendoDateSample.Tests
         {
             var controller = new HomeController();
             var lists = new[] { controller.GetUserTypes(), controller.GetStates(), controller.GetMobileCarriers(), controller.GetServiceConsultants(), controller.GetRegionalServiceConsultants(), controller.GetProviders() }
-                .Select(x => ((List<SelectListItem>)Data(x)).Select(i => i.Text).ToList()).ToList();
+                .Select(x => (List<SelectListItem>)Data(x)).ToList();
+            var texts = lists.Select(x => x.Select(i => i.Text).ToList()).ToList();
 
-            Assert.All(lists.Take(5), x => Assert.Equal(x.OrderBy(t => t), x));
-            Assert.Equal(new[] { "Consult, Sue", "Service, Sam" }, lists[3]);
-            Assert.Equal(new[] { "None", "Bones, Bob", "Doctor, Dora" }, lists[5]);
-            Assert.Equal("0", ((List<SelectListItem>)Data(controller.GetProviders()))[0].Value);
+            Assert.All(texts.Take(5), x => Assert.Equal(x.OrderBy(t => t), x));
+            Assert.Equal(new[] { "Consult, Sue", "Service, Sam" }, texts[3]);
+            Assert.Equal(new[] { "None", "Bones, Bob", "Doctor, Dora" }, texts[5]);
+            Assert.Equal("0", lists[5][0].Value);
         }
 
         [Fact]
